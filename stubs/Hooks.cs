@@ -3,6 +3,21 @@
 // through every added hook, each handed the next as orig, and the game's own body last.
 namespace On.RoR2
 {
+    internal static class HookChain
+    {
+        /// <summary>
+        /// Wraps the game's body in each added hook in turn, so that the last added runs first.
+        /// </summary>
+        internal static TOrig Build<THook, TOrig>(THook hooks, TOrig body, System.Func<THook, TOrig, TOrig> wrap) where THook : System.Delegate
+        {
+            foreach (THook hook in hooks?.GetInvocationList() ?? new System.Delegate[0])
+            {
+                body = wrap(hook, body);
+            }
+            return body;
+        }
+    }
+
     public static class PurchaseInteraction
     {
         public delegate bool orig_ShouldShowOnScanner(global::RoR2.PurchaseInteraction self);
@@ -11,15 +26,8 @@ namespace On.RoR2
 
         public static event hook_ShouldShowOnScanner ShouldShowOnScanner;
 
-        internal static bool Run(global::RoR2.PurchaseInteraction self, orig_ShouldShowOnScanner body)
-        {
-            foreach (hook_ShouldShowOnScanner hook in ShouldShowOnScanner?.GetInvocationList() ?? new System.Delegate[0])
-            {
-                var next = body;
-                body = s => hook(next, s);
-            }
-            return body(self);
-        }
+        internal static bool Run(global::RoR2.PurchaseInteraction self, orig_ShouldShowOnScanner body) =>
+            HookChain.Build(ShouldShowOnScanner, body, (hook, next) => s => hook(next, s))(self);
     }
 
     public static class SceneDirector
@@ -30,15 +38,8 @@ namespace On.RoR2
 
         public static event hook_GenerateInteractableCardSelection GenerateInteractableCardSelection;
 
-        internal static global::RoR2.WeightedSelection<global::RoR2.DirectorCard> Run(global::RoR2.SceneDirector self, orig_GenerateInteractableCardSelection body)
-        {
-            foreach (hook_GenerateInteractableCardSelection hook in GenerateInteractableCardSelection?.GetInvocationList() ?? new System.Delegate[0])
-            {
-                var next = body;
-                body = s => hook(next, s);
-            }
-            return body(self);
-        }
+        internal static global::RoR2.WeightedSelection<global::RoR2.DirectorCard> Run(global::RoR2.SceneDirector self, orig_GenerateInteractableCardSelection body) =>
+            HookChain.Build(GenerateInteractableCardSelection, body, (hook, next) => s => hook(next, s))(self);
     }
 
     public static class RadiotowerTerminal
@@ -49,14 +50,7 @@ namespace On.RoR2
 
         public static event hook_GrantUnlock GrantUnlock;
 
-        internal static void Run(global::RoR2.RadiotowerTerminal self, global::RoR2.Interactor interactor, orig_GrantUnlock body)
-        {
-            foreach (hook_GrantUnlock hook in GrantUnlock?.GetInvocationList() ?? new System.Delegate[0])
-            {
-                var next = body;
-                body = (s, i) => hook(next, s, i);
-            }
-            body(self, interactor);
-        }
+        internal static void Run(global::RoR2.RadiotowerTerminal self, global::RoR2.Interactor interactor, orig_GrantUnlock body) =>
+            HookChain.Build(GrantUnlock, body, (hook, next) => (s, i) => hook(next, s, i))(self, interactor);
     }
 }
