@@ -140,8 +140,8 @@ namespace BetterRadarTowers
                 }
                 // Matches on the spawn card's asset name, so a renamed card would slip through and
                 // random towers would spawn again.
-                var piName = result.choices[i].value.spawnCard.name;
-                if (piName == "iscRadarTower")
+                var spawnCardName = result.choices[i].value.spawnCard.name;
+                if (spawnCardName == "iscRadarTower")
                 {
                     result.choices[i].weight = 0;
                 }
@@ -538,12 +538,12 @@ namespace BetterRadarTowers
                 // The scanner is spawned over the network before its radius is raised, so the new
                 // radius is set on the server object after spawning.
                 NetworkServer.Spawn(chestScanner);
-                var scannerRadius = chestScanner.GetComponent<ChestRevealer>();
-                if (scannerRadius != null)
+                var chestRevealer = chestScanner.GetComponent<ChestRevealer>();
+                if (chestRevealer != null)
                 {
                     // A radius of 5000 is meant to span the whole stage, so all interactables are
                     // revealed regardless of where the tower is.
-                    scannerRadius.radius = 5000;
+                    chestRevealer.radius = 5000;
                 }
             }
         }
