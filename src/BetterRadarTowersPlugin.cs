@@ -58,14 +58,13 @@ namespace BetterRadarTowers
             On.RoR2.PurchaseInteraction.ShouldShowOnScanner += OnShowScanner;
             if (ScannerParticles.Value)
             {
-                GameObject sTower = radarTower;
                 // Assumes the prefab has a child named "mdlRadar"; if it is absent, this throws
                 // before any hook below is registered.
-                Component mdlRadar = sTower.transform.Find("mdlRadar");
+                Component mdlRadar = radarTower.transform.Find("mdlRadar");
                 Component mdlRadarSparks = mdlRadar.transform.Find("Sparks");
 
                 PurchaseInteraction purchaseInteraction;
-                if (sTower.TryGetComponent<PurchaseInteraction>(out purchaseInteraction))
+                if (radarTower.TryGetComponent<PurchaseInteraction>(out purchaseInteraction))
                 {
                     // Fuel Array takes precedence: when both it and Disable Cost are on, the tower
                     // costs one boss item and no gold.
@@ -176,9 +175,8 @@ namespace BetterRadarTowers
             if (ScannerSpawnChance.Value >= randFloat)
             {
                 // This is the shared prefab, not a copy, so these edits accumulate across stages.
-                GameObject sTower = radarTower;
                 PurchaseInteraction purchaseInteraction;
-                if (sTower.TryGetComponent<PurchaseInteraction>(out purchaseInteraction))
+                if (radarTower.TryGetComponent<PurchaseInteraction>(out purchaseInteraction))
                 {
                     if (ScannerBattery.Value)
                     {
@@ -199,7 +197,7 @@ namespace BetterRadarTowers
                 // already destroyed from the prefab in Awake.
                 if (ScannerParticles.Value)
                 {
-                    Component mdlRadar = sTower.transform.Find("mdlRadar");
+                    Component mdlRadar = radarTower.transform.Find("mdlRadar");
                     // Throws if the prefab lacks "mdlRadar", aborting the handler for this stage
                     // before any tower spawns.
                     Component mdlRadarSparks = mdlRadar.transform.Find("Sparks");
@@ -496,7 +494,7 @@ namespace BetterRadarTowers
                 // Spawns nothing when the stage is not listed.
                 if (doSpawn)
                 {
-                    SpawnRadarTower(sTower, radarPos, radarRotation, stageName);
+                    SpawnRadarTower(radarTower, radarPos, radarRotation, stageName);
                 }
             }
         }
